@@ -1,5 +1,16 @@
 using UnityEngine;
 
+public enum Bullet_type{
+	Player1_Bullet,
+	Player2_Bullet,
+	Player3_Bullet,
+	PetGeneral,
+	PetFire,
+	PetSnow,
+	PetLight,
+	SuperBullet
+}
+
 public class BulletDefine : MonoBehaviour {
 
 	/// <summary>

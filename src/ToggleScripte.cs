@@ -1,5 +1,11 @@
 using UnityEngine;
 
+public enum ToggleStates
+{
+    ON,
+    OFF
+}
+
 public class ToggleScripte : MonoBehaviour {
 
     public GameObject ToggleOn;//打开状态按钮

@@ -36,7 +36,7 @@ namespace GameDataEditor
 				using (var memoryStream = new MemoryStream(cipherTextBytes))
 				using (var cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
 				{
-					var decryptedByteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+					var decryptedByteCount = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false);
 					text = System.Text.Encoding.UTF8.GetString(plainTextBytes, 0, decryptedByteCount);
 				}
 			}
