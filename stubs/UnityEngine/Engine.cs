@@ -78,11 +78,19 @@ namespace UnityEngine
 		}
 
 		/// <summary>
+		/// The objects at the top of the hierarchy, in creation order.
+		/// </summary>
+		public static GameObject[] Roots()
+		{
+			return objects.Where(o => o.transform.parent == null).ToArray();
+		}
+
+		/// <summary>
 		/// Destroys every object, so that the next Build starts a clean scene.
 		/// </summary>
 		public static void Unload()
 		{
-			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList())
+			foreach (GameObject go in Roots())
 				Destroy(go);
 			objects.Clear();
 			Time.timeScale = 1;
@@ -294,7 +302,7 @@ namespace UnityEngine
 					copyList.Add(Map(item, map));
 				return copyList;
 			}
-			if (value.GetType().IsClass && value.GetType().IsSerializable && !(value is string))
+			if (value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false) && !(value is string))
 				return value.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
 			return value;
 		}

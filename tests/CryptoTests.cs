@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using GameDataEditor;
+using Xunit;
+
+public class CryptoTests
+{
+	static readonly byte[] Salt = Encoding.UTF8.GetBytes("salt of the data");
+	static readonly byte[] IV = new byte[16];
+
+	static byte[] Encrypt(string text, string pass)
+	{
+		using (var aes = Aes.Create())
+		using (var derived = new Rfc2898DeriveBytes(pass, Salt))
+			return aes.CreateEncryptor(derived.GetBytes(32), IV).TransformFinalBlock(Encoding.UTF8.GetBytes(text), 0, Encoding.UTF8.GetByteCount(text));
+	}
+
+	[Fact]
+	public void DecryptGivesBackALongTextWholeAndAWrongKeyGivesEmpty()
+	{
+		var text = new StringBuilder();
+		for (int i = 0; text.Length < 5003; i++)
+			text.Append("record " + i + ";");
+		byte[] cipher = Encrypt(text.ToString(0, 5003), "pass");
+
+		Assert.Equal(text.ToString(0, 5003), new GDECrypto { Pass = "pass", Salt = Salt, IV = IV }.Decrypt(cipher));
+
+		var log = new StringWriter();
+		Console.SetOut(log);
+		Assert.Equal("", new GDECrypto { Pass = "wrong", Salt = Salt, IV = IV }.Decrypt(cipher));
+		Assert.Contains("Exception", log.ToString());
+	}
+}
