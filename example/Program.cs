@@ -137,6 +137,8 @@ public static class Program
 	{
 		if (value == null || value is UnityEngine.Object o && o == null)
 			return "null";
+		if (value is UnityEngine.Object)
+			return value.ToString();
 		if (value is IEnumerable list && !(value is string))
 			return "[" + string.Join(", ", list.Cast<object>().Select(Show)) + "]";
 		return System.Convert.ToString(value, CultureInfo.InvariantCulture);
