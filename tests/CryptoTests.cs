@@ -27,9 +27,14 @@ public class CryptoTests
 
 		Assert.Equal(text.ToString(0, 5003), new GDECrypto { Pass = "pass", Salt = Salt, IV = IV }.Decrypt(cipher));
 
+		TextWriter before = Console.Out;
 		var log = new StringWriter();
 		Console.SetOut(log);
-		Assert.Equal("", new GDECrypto { Pass = "wrong", Salt = Salt, IV = IV }.Decrypt(cipher));
+		try {
+			Assert.Equal("", new GDECrypto { Pass = "wrong", Salt = Salt, IV = IV }.Decrypt(cipher));
+		} finally {
+			Console.SetOut(before);
+		}
 		Assert.Contains("Exception", log.ToString());
 	}
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,20 +13,34 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
+	/// <summary>
+	/// All that the scripts print in this run of the tests.
+	/// </summary>
+	protected static readonly StringWriter output = new StringWriter();
 	readonly string save = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
-	protected readonly StringWriter log = new StringWriter();
+	readonly int from;
+
+	static GameTest()
+	{
+		Console.SetOut(output);
+	}
 
 	protected GameTest()
 	{
 		Application.persistentDataPath = save;
-		Console.SetOut(log);
+		from = output.ToString().Length;
+		UnityEngine.Random.InitState(1);
 		Start();
 	}
+
+	/// <summary>
+	/// What the scripts printed in this test.
+	/// </summary>
+	protected string Log { get { return output.ToString().Substring(from); } }
 
 	public void Dispose()
 	{
 		Engine.Unload();
-		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
 		if (Directory.Exists(save))
 			Directory.Delete(save, true);
 	}
@@ -65,6 +81,21 @@ public abstract class GameTest : IDisposable
 		return Program.Find(path).GetComponent<T>();
 	}
 
+	protected static void Hit(string path, string other)
+	{
+		Engine.Trigger(Obj(path), Obj(other), true);
+	}
+
+	/// <summary>
+	/// The active objects that the pool spawned from a prefab.
+	/// </summary>
+	protected static List<GameObject> Spawned(string prefab)
+	{
+		return Obj("enemypool").transform.Cast<Transform>().Select(t => t.gameObject)
+			.Where(g => g.activeSelf && g.name == prefab + "(Clone)").ToList();
+	}
+
+	protected static GameObject Player { get { return GamedataManager.instance.playerinstance.gameObject; } }
 	protected static GameController Game { get { return Get<GameController>("Camera"); } }
 	protected static GamedataManager Data { get { return GamedataManager.instance; } }
 	protected static GameDataEditor.GDEUserData User { get { return GamedataManager.instance.getUserData(); } }

@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static float time;
 		static bool building;
+		static readonly HashSet<Component> dying = new HashSet<Component>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		/// <summary>
@@ -226,7 +227,7 @@ namespace UnityEngine
 
 		static void DestroyComponent(Component c)
 		{
-			if (c.destroyed)
+			if (c.destroyed || !dying.Add(c))
 				return;
 			if (c is MonoBehaviour mb) {
 				if (mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy)
@@ -237,6 +238,7 @@ namespace UnityEngine
 					Call(mb, "OnDestroy", null);
 			}
 			c.destroyed = true;
+			dying.Remove(c);
 		}
 
 		/// <summary>
