@@ -81,9 +81,9 @@ public abstract class GameTest : IDisposable
 		return Program.Find(path).GetComponent<T>();
 	}
 
-	protected static void Hit(string path, string other)
+	protected static void Hit(GameObject a, GameObject b)
 	{
-		Engine.Trigger(Obj(path), Obj(other), true);
+		Engine.Trigger(a, b, true);
 	}
 
 	/// <summary>
