@@ -191,20 +191,6 @@ namespace UnityEngine
 			return owner.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return owner.GetComponent(type);
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			owner.SendMessage(methodName, value);
-		}
-
-		public void BroadcastMessage(string methodName, object value = null)
-		{
-			owner.BroadcastMessage(methodName, value);
-		}
 	}
 
 	public class Behaviour : Component
@@ -282,10 +268,7 @@ namespace UnityEngine
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent {
-			get { return _parent; }
-			set { SetParent(value); }
-		}
+		public Transform parent { get { return _parent; } }
 
 		public Vector3 position {
 			get { return _parent == null ? localPosition : _parent.position + localPosition; }
@@ -294,11 +277,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
 
 		public void SetParent(Transform parent, bool worldPositionStays = true)
 		{
