@@ -66,7 +66,9 @@ public static class Scene
 		// Loader, sound, analytics and the pool come first, as the panels need them awake.
 		var gameManager = Obj("GamedataManager", prefabs);
 		Add<GamedataManager>(gameManager);
-		Add<Loader>(Obj("Loader"), l => l.gameManager = gameManager);
+		var loader = Obj("Loader");
+		Add<Loader>(loader, l => l.gameManager = gameManager);
+		Add<CommonData>(loader);
 		var sound = Obj("SoundManager");
 		Add<SoundManager>(sound, s => {
 			s.efxSource = Add<AudioSource>(Obj("Efx", sound));
