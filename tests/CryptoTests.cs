@@ -12,9 +12,9 @@ public class CryptoTests
 
 	static byte[] Encrypt(string text, string pass)
 	{
+		byte[] key = Rfc2898DeriveBytes.Pbkdf2(pass, Salt, 1000, HashAlgorithmName.SHA1, 32);
 		using (var aes = Aes.Create())
-		using (var derived = new Rfc2898DeriveBytes(pass, Salt))
-			return aes.CreateEncryptor(derived.GetBytes(32), IV).TransformFinalBlock(Encoding.UTF8.GetBytes(text), 0, Encoding.UTF8.GetByteCount(text));
+			return aes.CreateEncryptor(key, IV).TransformFinalBlock(Encoding.UTF8.GetBytes(text), 0, Encoding.UTF8.GetByteCount(text));
 	}
 
 	[Fact]
