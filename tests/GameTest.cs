@@ -81,6 +81,17 @@ public abstract class GameTest : IDisposable
 		return Program.Find(path).GetComponent<T>();
 	}
 
+	/// <summary>
+	/// Presses the mouse at one height and releases it at another, a frame each.
+	/// </summary>
+	protected static void Swipe(float fromY, float toY)
+	{
+		Input.SetMouse("down", 360, fromY);
+		Frames(1);
+		Input.SetMouse("up", 360, toY);
+		Frames(1);
+	}
+
 	protected static void Hit(GameObject a, GameObject b)
 	{
 		Engine.Trigger(a, b, true);

@@ -133,26 +133,17 @@ public class RuleTests : GameTest
 		User.item_rocket = 2;
 		User.item_clock = 2;
 		Game.StartGame();
-		Input.SetMouse("down", 360, 200);
-		Frames(1);
-		Input.SetMouse("up", 360, 450);
-		Frames(1);
+		Swipe(200, 450);
 		Assert.Equal(2, User.item_rocket);
 		Assert.False(Data.isRocket);
 
 		Data.isRocket = true;
-		Input.SetMouse("down", 360, 200);
-		Frames(1);
-		Input.SetMouse("up", 360, 600);
-		Frames(1);
+		Swipe(200, 600);
 		Assert.Equal(2, User.item_rocket);
 
 		Data.isRush = true;
 		Data.RushDiatance = 100000;
-		Input.SetMouse("down", 360, 600);
-		Frames(1);
-		Input.SetMouse("up", 360, 200);
-		Frames(1);
+		Swipe(600, 200);
 		Assert.Equal(2, User.item_clock);
 		Assert.False(Data.isSlow);
 

@@ -141,10 +141,7 @@ public class RunTests : GameTest
 		User.item_clock = 1;
 		Game.StartGame();
 		Seconds(2.1f);
-		Input.SetMouse("down", 360, 200);
-		Frames(1);
-		Input.SetMouse("up", 360, 550);
-		Frames(1);
+		Swipe(200, 550);
 		Assert.True(Data.isRocket);
 		Assert.Equal("1", Get<UILabel>("UI/MainPanel/RocketNumber").text);
 		GameObject enemy = Spawned("Enemy0").First();
