@@ -109,32 +109,32 @@ public class ChangeItem : MonoBehaviour {
 			}
 			break;
 		case 3:
-			if (BestValue.TotalDistance > data.count) {
+			if (BestValue.TotalUseProp > data.count) {
 				data.isOpen = true;
 			}
 			break;
 		case 4:
-			if (BestValue.TotalUseProp> data.count) {
+			if (BestValue.GamePlayCount> data.count) {
 				data.isOpen = true;
 			}
 			break;
 		case 5:
-			if (BestValue.GamePlayCount > data.count) {
-				data.isOpen = true;
-			}
-			break;
-		case 6:
 			if (BestValue.WeaponlevelFull > data.count) {
 				data.isOpen = true;
 			}
 			break;
-		// Groups 7, 8 and 10 never open here. Unknown groups are left unchanged.
+		// Groups 6, 7 and 10 never open here. Unknown groups are left unchanged.
+		case 6:
+			break;
 		case 7:
 			break;
 		case 8:
+			if (BestValue.singleflightDis > data.count) {
+				data.isOpen = true;
+			}
 			break;
 		case 9:
-			if (BestValue.singleflightDis > data.count) {
+			if (BestValue.SingleflightSprint > data.count) {
 				data.isOpen = true;
 			}
 			break;

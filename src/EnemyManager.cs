@@ -120,7 +120,7 @@ public class EnemyManager : MonoBehaviour {
 			}
 			if(GamedataManager.instance.isRush)
 				GamedataManager.instance.numScore += 20;
-			if(GamedataManager.instance.isSlow)
+			else if(GamedataManager.instance.isSlow)
 				GamedataManager.instance.numScore += 1;
 			else
 				GamedataManager.instance.numScore += 2;

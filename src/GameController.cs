@@ -174,8 +174,7 @@ public class GameController : MonoBehaviour {
 			GameDataEditor.GDEDataManager.UpdateItem (userdata, false);
 			GameDataEditor.GDEDataManager.Save ();
 			Vector3 pos = playerTrans.position;
-			// Replaces the current character at the same position, choosing the next one whose
-			// availability passes the getCharacter2 check.
+			// Replaces the current character at the same position with another unlocked one.
 			Pool.Despawn(playerTrans);
 			if(userdata.current_character == 0)
 			{
@@ -199,7 +198,7 @@ public class GameController : MonoBehaviour {
 				GameDataEditor.GDEDataManager.UpdateItem (userdata, false);
 				GameDataEditor.GDEDataManager.Save ();
 			}else{
-				if(!GamedataManager.instance.getCharacter2().isLock){
+				if(GamedataManager.instance.getCharacter2().isLock){
 					playerTrans = Pool.Spawn(players[0], pos, players[0].rotation);
 					userdata.current_character = 0;
 				}else{
@@ -418,7 +417,9 @@ public class GameController : MonoBehaviour {
 		if(resetenemy != null)
 			resetenemy();
 		this.GameOverPanel.SetActive(false);
+		this.UIPageList.Remove(this.GameOverPanel);
 		this.ShopPanel.SetActive(false);
+		this.UIPageList.Remove(this.ShopPanel);
 		this.GamePanel.SetActive(true);
 	}
 	public void quitGame(){
@@ -505,7 +506,7 @@ public class GameController : MonoBehaviour {
 				this.Items[3].SetActive(true);
 				this.Items[3].transform.localPosition = Vector3.right * 100F;
 			}
-		}else if (userdata.item_bat <= 0 && userdata.item_partner > 0){
+		}else if (userdata.item_bat <= 0 && userdata.item_partner > 0 && !(GamedataManager.instance.getCharacter2().isLock && GamedataManager.instance.getCharacter3().isLock)){
 			this.Items[3].SetActive(true);
 		}
 

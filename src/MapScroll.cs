@@ -105,6 +105,7 @@ public class MapScroll : MonoBehaviour {
 
 		repeatScroll();
 		
+		if(!GamedataManager.instance.isLose){
 		if(GamedataManager.instance.isRush){
 			// Distance per second is multiplier times bgmovespeed: rush 5000, normal 400, slow 50.
 			// The int cast drops fractions each frame, so e.g. slow 50 per second at 60 fps adds
@@ -115,7 +116,6 @@ public class MapScroll : MonoBehaviour {
 		}else{
 			GamedataManager.instance.moveDis+=(int)(2*Time.deltaTime*bgmovespeed);
 		}
-		if(!GamedataManager.instance.isLose){
 			if(DisNumber!=GamedataManager.instance.moveDis){
 				DisNumber=GamedataManager.instance.moveDis;
 				mapscrolldistance.text=""+GamedataManager.instance.moveDis/10;

@@ -35,9 +35,6 @@ public class PlayerController : MonoBehaviour {
 	void Start () {
 		gamecontroller = Camera.main.transform.GetComponent<GameController>();
 		userdata = GamedataManager.instance.getUserData();
-		// Read once at start, so a record set during this run does not raise the threshold for the
-		// new-best check until the component starts again.
-		bestdis = GamedataManager.instance.getBestValue().BestDistance;
 	}
 	
 	void OnEnable(){
@@ -45,6 +42,9 @@ public class PlayerController : MonoBehaviour {
 		// Reset on each enable so the new-best celebration can fire again in a new run, but at
 		// most once per enable.
 		isShow = false;
+		// Read at each enable, so a record set during this run does not raise the threshold for
+		// the new-best check until the next run.
+		bestdis = GamedataManager.instance.getBestValue().BestDistance;
 		AnimalEvent.animend += hideNewBestEffect;
 	}
 	
@@ -133,13 +133,10 @@ public class PlayerController : MonoBehaviour {
 				isFirstPress = true;
 
 				if(userdata.item_rocket > 0){
-					// This counter goes up on every touch release while a rocket is owned, whether
-					// or not the swipe uses one.
-					BestValue.TotalUseProp++;
-					GameDataEditor.GDEDataManager.UpdateItem(BestValue);
-					GameDataEditor.GDEDataManager.Save();
 					float moveY = Input.GetTouch(0).position.y - touchPosStart.y;
 					if(moveY > 300 && !GamedataManager.instance.isRocket){
+						BestValue.TotalUseProp++;
+						GameDataEditor.GDEDataManager.UpdateItem(BestValue);
 						userdata.item_rocket -=1;
 						GameDataEditor.GDEDataManager.UpdateItem(userdata);
 						GameDataEditor.GDEDataManager.Save();
@@ -151,11 +148,10 @@ public class PlayerController : MonoBehaviour {
 				}
 
 				if(userdata.item_clock > 0){
-					BestValue.TotalUseProp++;
-					GameDataEditor.GDEDataManager.UpdateItem(BestValue);
-					GameDataEditor.GDEDataManager.Save();
 					float moveY = Input.mousePosition.y - touchPosStart.y;
 					if(moveY < -300 && !GamedataManager.instance.isSlow && !GamedataManager.instance.isRush){
+						BestValue.TotalUseProp++;
+						GameDataEditor.GDEDataManager.UpdateItem(BestValue);
 						GamedataManager.instance.isSlow = true;
 						userdata.item_clock -=1;
 						GameDataEditor.GDEDataManager.UpdateItem(userdata);

@@ -166,16 +166,18 @@ public class ProfilePanelController : MonoBehaviour {
 		if(UserData.coin_num - 20000 >= 0){
 			
 			if(isleft){
-				// The new slot is filled with pet 0 on the chosen side.
+				// The new slot is filled with pet 0 on the chosen side, and pet 0 is added to
+				// that side's list.
 				UserData.left_pet = 0;
+				UserData.leftpetlist.Add(0);
+				UserData.Set_leftpetlist();
 			}else{
 				UserData.right_pet = 0;
+				UserData.rightpetlist.Add(0);
+				UserData.Set_rightpetlist();
 			}
 			
 			UserData.coin_num = UserData.coin_num - 20000;
-			// Pet 0 is added to the right pet list whichever side bought the nest.
-			UserData.rightpetlist.Add(0);
-			UserData.Set_rightpetlist();
 			GameDataEditor.GDEDataManager.UpdateItem(UserData);
 			GameDataEditor.GDEDataManager.Save();
 			

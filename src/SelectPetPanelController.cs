@@ -76,6 +76,7 @@ public class SelectPetPanelController : MonoBehaviour {
 	
 	private void initPet(List<int> petlist){
 		for(int i = 0 ;i<pets.Length ; i++){
+			pets[i].sprite2D = null;
 			if(i < petlist.Count ){
 				Debug.Log("left_pet:"+UserData.left_pet+", right_pet:"+UserData.right_pet+", petlist ["+i+"]:"+petlist[i]);
 				// Pets already placed in either slot are skipped, leaving their button empty so
@@ -134,8 +135,7 @@ public class SelectPetPanelController : MonoBehaviour {
 	}
 	
 	public void deletePet(){
-		// Index 0 is never removed by this check.
-		if(currentSelect <= 0){
+		if(currentSelect < 0){
 			return;
 		}
 		if(isLeft ){
@@ -147,5 +147,7 @@ public class SelectPetPanelController : MonoBehaviour {
 		}
 		
 		frame.gameObject.SetActive(false);
+		currentSelect = -1;
+		initData();
 	}
 }

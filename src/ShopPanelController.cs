@@ -37,8 +37,6 @@ public class ShopPanelController : MonoBehaviour {
 	
 	void OnEnable(){
 		initData();
-		// Matches the frame and description that initData places on item 0.
-		current_index = 0;
 	}
 	
 	void OnDisable(){
@@ -49,6 +47,8 @@ public class ShopPanelController : MonoBehaviour {
 	private void initData(){
 		totalCoin.text = UserData.coin_num.ToString();
 		frame.position = items[0].position;
+		// Matches the frame and description placed on item 0 here.
+		current_index = 0;
 		for(int i = 0 ; i<descriptions.Length ; i++){
 			if(i == 0){
 				descriptions[i].SetActive(true);
@@ -241,9 +241,9 @@ public class ShopPanelController : MonoBehaviour {
 					// seconds until ConfirmReward stops it.
 					RewardBox.SetActive(true);
 					InvokeRepeating("RewardBoxSet",0.3f,0.15f);
-					// Unlike the other items, the reward box spend is not added to
-					// TotalGoldConsumption.
 					UserData.coin_num -= price;
+					BestValue.TotalGoldConsumption += price;
+					GameDataEditor.GDEDataManager.UpdateItem(BestValue);
 					GameDataEditor.GDEDataManager.UpdateItem(UserData);
 					GameDataEditor.GDEDataManager.Save();
 					// Cleared so the new box can be confirmed once.

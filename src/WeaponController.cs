@@ -28,6 +28,7 @@ public class WeaponController : MonoBehaviour
         //停止发射子弹
         CancelInvoke("Fire");
         CancelInvoke("doubleFire");
+        CancelInvoke("singleShot");
     }
 
     public void singleShot()

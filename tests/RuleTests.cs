@@ -155,6 +155,16 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void ThePartnerIsOfferedOnlyWhenAnotherCharacterIsUnlocked()
+	{
+		User.item_partner = 1;
+		Game.StartGame();
+		Seconds(2.1f);
+		Hit(Player, Spawned("Enemy0").First());
+		Assert.False(Obj("UI/GamePanel/Items/item_partner").activeSelf);
+	}
+
+	[Fact]
 	public void AwardsOpenOnlyPastTheirCountAndOnlyForTheirGroupsRecord()
 	{
 		var best = Data.getBestValue();
@@ -168,9 +178,19 @@ public class RuleTests : GameTest
 		line.checkIsAward(killed100);
 		Assert.True(killed100.isOpen);
 
+		var useprop = new GDEExperienceData("useprop1");
+		line.checkIsAward(useprop);
+		Assert.False(useprop.isOpen);
+		best.singleflightDis = 1001;
 		var single = new GDEExperienceData("singleflight1");
 		line.checkIsAward(single);
-		Assert.False(single.isOpen);
+		Assert.True(single.isOpen);
+		var sprint = new GDEExperienceData("singleflightsprint1");
+		line.checkIsAward(sprint);
+		Assert.False(sprint.isOpen);
+		best.SingleflightSprint = 1001;
+		line.checkIsAward(sprint);
+		Assert.True(sprint.isOpen);
 		var gold = new GDEExperienceData("gaingold1");
 		line.initData(gold);
 		Assert.False(gold.isOpen);

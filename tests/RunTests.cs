@@ -64,6 +64,11 @@ public class RunTests : GameTest
 		best.GetComponent<AnimalEvent>().End();
 		Frames(5);
 		Assert.False(best.activeSelf);
+
+		Data.getBestValue().BestDistance = 1000;
+		Game.restartGame();
+		Seconds(1);
+		Assert.False(best.activeSelf);
 	}
 
 	[Fact]
@@ -161,6 +166,7 @@ public class RunTests : GameTest
 		Restart();
 		Assert.Equal(1, User.item_rocket);
 		Assert.Equal(0, User.item_clock);
+		Assert.Equal(1, Data.getBestValue().TotalUseProp);
 	}
 
 	[Fact]
@@ -172,6 +178,9 @@ public class RunTests : GameTest
 		Game.ClickItemButton("item_sprint1500");
 		Assert.True(Data.isRush && Obj("RushBoundry").activeSelf);
 		Assert.True(Player.transform.Find("ShockWave").gameObject.activeSelf);
+		int score = Data.numScore;
+		Frames(1);
+		Assert.Equal(score + 20, Data.numScore);
 		GameObject enemy = Spawned("Enemy0").First();
 		Hit(enemy, Obj("RushBoundry"));
 		Assert.False(enemy.activeSelf);
@@ -189,6 +198,8 @@ public class RunTests : GameTest
 	{
 		User.item_bat = 1;
 		User.item_partner = 1;
+		User.current_character = 2;
+		Data.getCharacter2().isLock = false;
 		Data.getCharacter3().isLock = false;
 		Game.StartGame();
 		Seconds(2.1f);
@@ -197,7 +208,9 @@ public class RunTests : GameTest
 		Hit(Player, Spawned("Enemy0").First());
 		Assert.True(Data.isLose);
 		Assert.Equal(Data.moveDis / 10, Data.getBestValue().BestDistance);
+		int distance = Data.moveDis;
 		Frames(2);
+		Assert.Equal(distance, Data.moveDis);
 		Assert.NotEqual(camera, Obj("Camera").transform.position);
 		Assert.True(Obj("UI/GamePanel/Items/item_bat").activeSelf && Obj("UI/GamePanel/Items/item_partner").activeSelf);
 		Assert.Equal(7, User.coin_num);
@@ -205,7 +218,7 @@ public class RunTests : GameTest
 		Vector3 at = Player.transform.position;
 		Game.ClickItemButton("item_partner");
 		Assert.False(Data.isLose);
-		Assert.Equal("Player3(Clone)", Player.name);
+		Assert.Equal("Player2(Clone)", Player.name);
 		Assert.Equal(at, Player.transform.position);
 		Assert.Empty(Spawned("Enemy0"));
 		Seconds(5.1f);
@@ -219,6 +232,8 @@ public class RunTests : GameTest
 		Assert.True(Obj("UI/GameOverPanel").activeSelf);
 		Assert.Equal((Data.moveDis / 10).ToString(), Get<UILabel>("UI/GameOverPanel/Distance").text);
 		Assert.Equal(User.coin_num.ToString(), Get<UILabel>("UI/GameOverPanel/Coins").text);
+		Game.restartGame();
+		Assert.Equal(new[] { Obj("UI/MainPanel"), Obj("UI/GamePanel") }, Game.UIPageList);
 		Restart();
 		Assert.Equal(2, Data.getBestValue().GamePlayCount);
 	}
@@ -244,10 +259,16 @@ public class RunTests : GameTest
 		Game.restartGame();
 		Assert.Equal(0, Data.moveDis + Data.numScore + Data.coinCount);
 		Assert.True(Obj("UI/GamePanel").activeSelf && Data.isStart && !Data.isLose);
+		Player.GetComponent<WeaponController>().doubleShot();
 		Game.HomeButtonClick();
 		Assert.False(Data.isStart);
 		Assert.Empty(Spawned("Player1"));
 		Assert.Equal(new[] { Obj("UI/MainPanel") }, Game.UIPageList);
 		Assert.True(Obj("UI/MainPanel").activeSelf && !Obj("UI/GamePanel").activeSelf);
+		Game.StartGame();
+		Seconds(10.5f);
+		int bullets = Spawned("Player1Bullet").Count;
+		Seconds(1);
+		Assert.InRange(Spawned("Player1Bullet").Count - bullets, 3, 5);
 	}
 }

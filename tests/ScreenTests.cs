@@ -31,8 +31,8 @@ public class ScreenTests : GameTest
 		Assert.Equal(1, User.item_clock);
 		Assert.Equal(9400, User.coin_num);
 
-		Shop.ItemButtonClick(Obj("UI/ShopPanel/Items/0"));
 		Shop.purchaseClick();
+		Assert.Equal(1, User.item_clock);
 		Assert.Equal(2, Data.getCharacter1().bullet_level);
 		Assert.Equal("400", Get<UILabel>("UI/ShopPanel/Price").text);
 		Assert.Equal("9100", Get<UILabel>("UI/ShopPanel/TotalCoin").text);
@@ -61,6 +61,7 @@ public class ScreenTests : GameTest
 		Assert.Equal(new[] { pet }, User.leftpetlist);
 		Assert.Equal(new[] { pet }, User.rightpetlist);
 		Assert.Equal(400, User.coin_num);
+		Assert.Equal(9600, Data.getBestValue().TotalGoldConsumption);
 		Assert.Equal(1, Data.getBestValue().GetNumberPet);
 	}
 
@@ -88,6 +89,8 @@ public class ScreenTests : GameTest
 		Assert.Equal("selectpet_0", Get<UI2DSprite>("UI/ProfilePanel/LeftPet").sprite2D.name);
 		Restart();
 		Assert.Equal(0, User.left_pet);
+		Assert.Equal(new[] { 0 }, User.leftpetlist);
+		Assert.Empty(User.rightpetlist);
 		Assert.Equal(0, User.coin_num);
 
 		Game.ShowNextPanel(Obj("UI/ProfilePanel"));
@@ -102,7 +105,12 @@ public class ScreenTests : GameTest
 		User.leftpetlist = new System.Collections.Generic.List<int> { 1, 2, 3 };
 		User.Set_leftpetlist();
 		User.left_pet = 1;
+		User.rightpetlist.Add(4);
+		User.right_pet = 0;
 		Game.ShowNextPanel(Obj("UI/ProfilePanel"));
+		Profile.RightPetButtonClick();
+		Assert.Equal("selectpet_4", Picker.pets[0].sprite2D.name);
+		Profile.closePetSelect();
 		Profile.LeftPetButtonClick();
 		Assert.Null(Picker.pets[0].sprite2D);
 		Assert.Equal("selectpet_2", Picker.pets[1].sprite2D.name);
@@ -113,12 +121,15 @@ public class ScreenTests : GameTest
 		Assert.False(Obj("UI/ProfilePanel/SelectPet").activeSelf);
 
 		Profile.LeftPetButtonClick();
-		Picker.petsButtonClick(Obj("UI/ProfilePanel/SelectPet/1"));
+		Picker.petsButtonClick(Obj("UI/ProfilePanel/SelectPet/0"));
 		Picker.deletePet();
+		Assert.Equal("selectpet_2", Picker.pets[0].sprite2D.name);
+		Assert.Null(Picker.pets[1].sprite2D);
+		Picker.petsButtonClick(Obj("UI/ProfilePanel/SelectPet/0"));
 		Picker.selectComplete();
 		Restart();
-		Assert.Equal(3, User.left_pet);
-		Assert.Equal(new[] { 1, 3 }, User.leftpetlist);
+		Assert.Equal(2, User.left_pet);
+		Assert.Equal(new[] { 2, 3 }, User.leftpetlist);
 	}
 
 	[Fact]
