@@ -111,8 +111,7 @@ public static class Scene
 			Add<Collider>(Obj("RocketLine", rocket, tag: "RocketLine"));
 			Obj("ShockWave", go, false);
 			Add<PlayerController>(go, p => {
-				p.playerRigibody = Add<Rigidbody>(go);
-				p.boundary = new Boundary { xMin = -2.5f, xMax = 2.5f, zMin = -5, zMax = 5 };
+				p.boundary = new Boundary { xMin = -2.5f, xMax = 2.5f };
 				p.speed = 10;
 				p.matchingTag = "Enemy";
 				p.newbesteffect = best;
@@ -148,7 +147,6 @@ public static class Scene
 		Add<Collider>(drop);
 		Add<DropMonster>(drop, d => {
 			d.WarningLine = Obj("WarningLine", drop, false);
-			d.matchingTag = "Player";
 			d.moveSpeed = 2;
 			d.ScrollSpeed = -4;
 			d.RushScrollSpeed = -8;
@@ -195,8 +193,6 @@ public static class Scene
 		var buy = Obj("Buy", main);
 		var controller = Add<GameController>(camera, g => {
 			g.MainPanel = main;
-			g.RocketNumber = Label("RocketNumber", main);
-			g.ClockNumber = Label("ClockNumber", main);
 			g.characters = new[] { Add<UIButton>(buttons[1]), Add<UIButton>(buttons[2]) };
 			g.characters_content = buttons.Select(b => Add<UI2DSprite>(b)).ToArray();
 			g.buyCharacterButton = new[] { Obj("2", buy), Obj("3", buy) };
@@ -239,6 +235,8 @@ public static class Scene
 		controller.Items = new[] { "item_sprint1500", "item_sprint3000", "item_bat", "item_partner" }.Select(n => Obj(n, items, false)).ToArray();
 		controller.OverRushProgress = Add<UIProgressBar>(Obj("OverRushProgress", game, false));
 		controller.GamePanel = game;
+		controller.RocketNumber = Label("RocketNumber", game);
+		controller.ClockNumber = Label("ClockNumber", game);
 		controller.pausePanel = Obj("PausePanel", ui, false);
 
 		// The game-over panel.
@@ -271,7 +269,7 @@ public static class Scene
 			s.items = Many(10, i => Obj(i.ToString(), shopItems).At(i % 5, -(i / 5)).transform);
 			s.descriptions = Many(10, i => Obj(i.ToString(), descriptions));
 			s.bulletSprite = Sprite2D("Bullet", shop);
-			s.countLabels = Many(8, i => Label("Count", s.items[i].gameObject));
+			s.countLabels = new[] { 0, 1, 2, 3, 4, 5, 7, 9 }.Select(i => Label("Count", s.items[i].gameObject)).ToArray();
 			s.itemPriceLabel = Label("Price", shop);
 			s.RandomPetPanel = randomPet;
 			s.itemsTexture = "rocket sprint1500 sprint3000 clock bat partner petfood".Split(' ').Select(n => new Texture { name = n }).ToArray();
@@ -284,7 +282,7 @@ public static class Scene
 		var profile = Obj("ProfilePanel", ui, false);
 		var picker = Obj("SelectPet", profile, false);
 		var pickerController = Add<SelectPetPanelController>(picker, p => {
-			p.pets = Many(5, i => Sprite2D(i.ToString(), picker));
+			p.pets = Many(5, i => Add<UI2DSprite>(Obj(i.ToString(), picker).At(i, 0)));
 			p.frame = Obj("Frame", picker, false).transform;
 		});
 		Add<ProfilePanelController>(profile, p => {

@@ -92,6 +92,16 @@ public abstract class GameTest : IDisposable
 		Frames(1);
 	}
 
+	/// <summary>
+	/// Selects a shop item and buys it, as its button and the buy button do.
+	/// </summary>
+	protected static void Buy(int item)
+	{
+		var shop = Get<ShopPanelController>("UI/ShopPanel");
+		shop.ItemButtonClick(Obj("UI/ShopPanel/Items/" + item));
+		shop.purchaseClick();
+	}
+
 	protected static void Hit(GameObject a, GameObject b)
 	{
 		Engine.Trigger(a, b, true);

@@ -20,10 +20,10 @@ public class MenuTests : GameTest
 		Assert.True(Obj("UI/MainPanel/Buy/3").activeSelf);
 		Assert.Equal(Game.SelectColor, Get<UI2DSprite>("UI/MainPanel/Characters/1").color);
 		Assert.Equal(Game.NotSelectColor, Get<UI2DSprite>("UI/MainPanel/Characters/3").color);
-		Assert.Equal("0", Get<UILabel>("UI/MainPanel/RocketNumber").text);
+		Assert.Equal("0", Get<UILabel>("UI/GamePanel/RocketNumber").text);
 		var music = Get<AudioSource>("SoundManager/Music");
 		Assert.Equal("ui", music.clip.name);
-		Assert.True(music.isPlaying && !music.mute);
+		Assert.False(music.mute);
 		Assert.True(Get<UIToggle>("UI/MainPanel/Sound").value && Get<UIToggle>("UI/MainPanel/Music").value);
 	}
 

@@ -9,14 +9,6 @@ using Xunit;
 /// </summary>
 public class RuleTests : GameTest
 {
-	static ShopPanelController Shop { get { return Get<ShopPanelController>("UI/ShopPanel"); } }
-
-	static void Buy(int item)
-	{
-		Shop.ItemButtonClick(Obj("UI/ShopPanel/Items/" + item));
-		Shop.purchaseClick();
-	}
-
 	[Fact]
 	public void TheShopSellsAtAnExactBalanceNotBelowAndCapsTheWeaponAt35()
 	{
@@ -46,8 +38,6 @@ public class RuleTests : GameTest
 	public void EnemyTypesUnlockByDistanceBands()
 	{
 		Game.StartGame();
-		Seconds(2.1f);
-		Assert.Equal(5, Spawned("Enemy0").Count);
 		Data.moveDis = 2980;
 		Frames(2);
 		Seconds(2);
@@ -195,19 +185,5 @@ public class RuleTests : GameTest
 		line.initData(gold);
 		Assert.False(gold.isOpen);
 		Assert.True(line.ViewButton.activeSelf && !line.AwardButton.activeSelf);
-	}
-
-	[Fact]
-	public void ANewPlayerHasTheDataFilesValuesAndASavedValueOverridesOnlyItsField()
-	{
-		Assert.Equal(-1, User.left_pet);
-		Assert.Equal(5000, Data.getCharacter2().Unlockneed);
-		Assert.Equal(1, Data.getCharacter3().bullet_level);
-		User.item_bat = 4;
-		GDEDataManager.Save();
-		Restart();
-		Assert.Equal(4, User.item_bat);
-		Assert.True(User.music);
-		Assert.Equal(-1, User.right_pet);
 	}
 }

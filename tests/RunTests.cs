@@ -148,7 +148,7 @@ public class RunTests : GameTest
 		Seconds(2.1f);
 		Swipe(200, 550);
 		Assert.True(Data.isRocket);
-		Assert.Equal("1", Get<UILabel>("UI/MainPanel/RocketNumber").text);
+		Assert.Equal("1", Get<UILabel>("UI/GamePanel/RocketNumber").text);
 		GameObject enemy = Spawned("Enemy0").First();
 		Hit(enemy, Player.transform.Find("RocketEffect/RocketLine").gameObject);
 		Assert.False(enemy.activeSelf);
@@ -160,7 +160,7 @@ public class RunTests : GameTest
 		Input.SetTouch("ended", 360, 250);
 		Frames(1);
 		Assert.True(Data.isSlow);
-		Assert.Equal("0", Get<UILabel>("UI/MainPanel/ClockNumber").text);
+		Assert.Equal("0", Get<UILabel>("UI/GamePanel/ClockNumber").text);
 		Seconds(3.1f);
 		Assert.False(Data.isSlow);
 		Restart();

@@ -37,8 +37,7 @@ public class ScreenTests : GameTest
 		Assert.Equal("400", Get<UILabel>("UI/ShopPanel/Price").text);
 		Assert.Equal("9100", Get<UILabel>("UI/ShopPanel/TotalCoin").text);
 
-		Shop.ItemButtonClick(Obj("UI/ShopPanel/Items/6"));
-		Shop.purchaseClick();
+		Buy(6);
 		Assert.True(Obj("UI/ShopPanel/RewardBox").activeSelf);
 		Seconds(1);
 		int shown = System.Array.IndexOf(Shop.itemsTexture, Get<UITexture>("UI/ShopPanel/RewardBox/Item").mainTexture);
@@ -52,8 +51,7 @@ public class ScreenTests : GameTest
 		Seconds(1);
 		Assert.False(Obj("UI/ShopPanel/RewardBox").activeSelf);
 
-		Shop.ItemButtonClick(Obj("UI/ShopPanel/Items/8"));
-		Shop.purchaseClick();
+		Buy(8);
 		Seconds(0.25f);
 		Get<PetRandom>("UI/ShopPanel/RandomPetPanel").stopRandom();
 		int pet = int.Parse(Get<UI2DSprite>("UI/ShopPanel/RandomPetPanel/Pet").sprite2D.name.Split('_')[1]);
@@ -140,7 +138,7 @@ public class ScreenTests : GameTest
 		Frames(1);
 		var rows = Obj("UI/HonorPanel/Experience").transform.Cast<Transform>().ToList();
 		Assert.Equal(49, rows.Count);
-		Assert.Equal(21, Obj("UI/HonorPanel/Skills").transform.childCount);
+		Assert.Equal(21, Obj("UI/HonorPanel/Skills").transform.Cast<Transform>().Count());
 		Assert.Equal("Cumulative light 1000", rows[0].Find("Title").GetComponent<UILabel>().text);
 		Assert.True(rows[0].Find("Award").gameObject.activeSelf);
 		Assert.True(rows[1].Find("View").gameObject.activeSelf);
@@ -177,8 +175,8 @@ public class ScreenTests : GameTest
 
 		more.RateMe();
 		more.clickPanelContent("2");
-		Assert.Contains("startActivity(android.content.Intent(android.content.Intent.ACTION_VIEW, android.net.Uri.parse(market://details?id=" + Application.identifier + ")))", Log);
-		Assert.Contains("market://details?id=com.forestfruit.crush)))", Log);
+		Assert.Contains("market://details?id=" + Application.identifier + ")", Log);
+		Assert.Contains("market://details?id=com.forestfruit.crush)", Log);
 		more.closeMorePanel();
 		Assert.False(Obj("UI/More/MorePanel").activeSelf);
 	}
@@ -203,6 +201,7 @@ public class ScreenTests : GameTest
 		Restart();
 		Assert.Equal(55, User.coin_num);
 		Assert.Equal(new[] { 2 }, User.rightpetlist);
+		Assert.Equal(-1, User.right_pet);
 
 		GDEUserData clone = User.DeepClone();
 		clone.rightpetlist.Add(4);

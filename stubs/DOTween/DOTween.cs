@@ -15,7 +15,7 @@ namespace DG.Tweening
 
 	public enum PathMode { Full3D }
 
-	public enum LoopType { Restart, Yoyo }
+	public enum LoopType { Yoyo }
 
 	/// <summary>
 	/// Moves its target along points (the start first) over a duration, or at a speed once

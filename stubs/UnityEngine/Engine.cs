@@ -65,14 +65,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Reports a trigger contact to both objects, each getting the other's collider.
+		/// Reports a trigger contact to both objects, each getting the other's collider; there is
+		/// none unless both have a collider.
 		/// </summary>
 		public static void Trigger(GameObject a, GameObject b, bool enter)
 		{
 			string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-			Collider ca = a.GetComponent<Collider>() ?? a.AddComponent<Collider>();
-			Collider cb = b.GetComponent<Collider>() ?? b.AddComponent<Collider>();
-			if (a.activeInHierarchy && b.activeInHierarchy) {
+			Collider ca = a.GetComponent<Collider>();
+			Collider cb = b.GetComponent<Collider>();
+			if (ca != null && cb != null && a.activeInHierarchy && b.activeInHierarchy) {
 				a.SendMessage(message, cb);
 				b.SendMessage(message, ca);
 			}

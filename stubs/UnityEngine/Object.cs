@@ -178,7 +178,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public bool CompareTag(string tag)
 		{
@@ -237,11 +236,6 @@ namespace UnityEngine
 			invokes.Add(new Invocation { method = methodName, time = time, repeat = repeatRate });
 		}
 
-		public void CancelInvoke()
-		{
-			invokes.Clear();
-		}
-
 		public void CancelInvoke(string methodName)
 		{
 			invokes.RemoveAll(i => i.method == methodName);
@@ -275,7 +269,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public int childCount { get { return children.Count; } }
 
 		public void SetParent(Transform parent, bool worldPositionStays = true)
 		{

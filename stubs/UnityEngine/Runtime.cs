@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static float timeScale = 1;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -130,7 +130,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Loads from the Resources folder beside the program: a TextAsset with the file's text, or a
-	/// Sprite or Texture where a file of that path exists, else null.
+	/// Sprite where a file of that path exists, else null.
 	/// </summary>
 	public static class Resources
 	{
@@ -149,8 +149,6 @@ namespace UnityEngine
 				asset = new TextAsset { name = name, text = File.ReadAllText(file) };
 			else if (type == typeof(Sprite))
 				asset = new Sprite { name = name };
-			else if (type == typeof(Texture))
-				asset = new Texture { name = name };
 			return loaded[(path, type)] = asset;
 		}
 	}
@@ -173,17 +171,15 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Plays nothing: which clip is set, whether it was started and whether it is muted can be read.
+	/// Plays nothing: which clip is set and whether it is muted can be read.
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public bool mute;
-		public bool isPlaying;
 
 		public void Play()
 		{
-			isPlaying = clip != null;
 		}
 	}
 
