@@ -42,16 +42,11 @@ public class BulletDefine : MonoBehaviour {
 	/// 宠物攻击等级
 	/// </summary>
 	private int bullet_level;
-	// Use this for initialization
-	void Start () {
-		// Start runs once per object, so a pooled bullet keeps the damage and sprite it got when
-		// first created.
-		init ();
-		initPetBullet ();
-	}
-
+	// Pooled objects do not rerun Start, so the setup runs at each spawn.
 	void OnSpawned()
 	{
+		init ();
+		initPetBullet ();
 		bulletmove ();
 	}
 

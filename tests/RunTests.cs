@@ -20,6 +20,7 @@ public class RunTests : GameTest
 	{
 		User.left_pet = 2;
 		User.item_sprint3000 = 1;
+		User.coin_num = 500;
 		Data.getCharacter1().bullet_level = 3;
 		Game.StartGame();
 		Assert.True(Obj("UI/GamePanel").activeSelf);
@@ -29,10 +30,20 @@ public class RunTests : GameTest
 		Assert.Empty(Spawned("Pet1"));
 		Assert.True(Obj("UI/GamePanel/Items/item_sprint3000").activeSelf);
 		Seconds(0.5f);
-		Assert.Equal(4, Spawned("Player1Bullet").First().GetComponent<BulletDefine>().damage);
+		GameObject bullet = Spawned("Player1Bullet").First();
+		Assert.Equal(4, bullet.GetComponent<BulletDefine>().damage);
 		Assert.Equal(2, Spawned("Pet2Bullet").First().GetComponent<BulletDefine>().damage);
 		Seconds(1.6f);
 		Assert.False(Obj("UI/GamePanel/Items/item_sprint3000").activeSelf);
+
+		Game.HomeButtonClick();
+		Game.ShowNextPanel(Obj("UI/ShopPanel"));
+		Buy(0);
+		Game.BackToPreviousPanel();
+		Game.StartGame();
+		Seconds(0.2f);
+		Assert.True(bullet.activeSelf);
+		Assert.Equal(5, bullet.GetComponent<BulletDefine>().damage);
 	}
 
 	[Fact]
