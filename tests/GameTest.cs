@@ -97,9 +97,8 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static void Buy(int item)
 	{
-		var shop = Get<ShopPanelController>("UI/ShopPanel");
-		shop.ItemButtonClick(Obj("UI/ShopPanel/Items/" + item));
-		shop.purchaseClick();
+		Shop.ItemButtonClick(Obj("UI/ShopPanel/Items/" + item));
+		Shop.purchaseClick();
 	}
 
 	protected static void Hit(GameObject a, GameObject b)
@@ -117,6 +116,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static GameObject Player { get { return GamedataManager.instance.playerinstance.gameObject; } }
+	protected static ShopPanelController Shop { get { return Get<ShopPanelController>("UI/ShopPanel"); } }
 	protected static GameController Game { get { return Get<GameController>("Camera"); } }
 	protected static GamedataManager Data { get { return GamedataManager.instance; } }
 	protected static GameDataEditor.GDEUserData User { get { return GamedataManager.instance.getUserData(); } }

@@ -9,7 +9,6 @@ using Xunit;
 /// </summary>
 public class ScreenTests : GameTest
 {
-	static ShopPanelController Shop { get { return Get<ShopPanelController>("UI/ShopPanel"); } }
 	static ProfilePanelController Profile { get { return Get<ProfilePanelController>("UI/ProfilePanel"); } }
 	static SelectPetPanelController Picker { get { return Get<SelectPetPanelController>("UI/ProfilePanel/SelectPet"); } }
 
