@@ -41,7 +41,8 @@ public class BulletDefine : MonoBehaviour {
 	/// <summary>
 	/// 宠物攻击等级
 	/// </summary>
-	private int bullet_level;
+	// The data holds no pet level, so pet bullets stay at level 1; init loads the player's.
+	private int bullet_level = 1;
 	// Pooled objects do not rerun Start, so the setup runs at each spawn.
 	void OnSpawned()
 	{

@@ -90,18 +90,17 @@ public class DropMonster : MonoBehaviour {
 		if (GamedataManager.instance.isLose)
 			return;
 		if (blinkOver) {
+			// The position moves on at the current speed, so a change of speed does not jump it.
 			if (!GamedataManager.instance.isRush) {	
-				newPosition = scrollerTimer * ScrollSpeed;
+				newPosition += Time.deltaTime * ScrollSpeed;
 			} else {
-				newPosition = scrollerTimer * RushScrollSpeed;
+				newPosition += Time.deltaTime * RushScrollSpeed;
 			}
 
 
 
 
-			// deltaTime already follows timeScale, so at timeScale 0.5 the timer grows at a
-			// quarter of real time.
-			scrollerTimer += Time.deltaTime * Time.timeScale;
+			scrollerTimer += Time.deltaTime;
 
 
 			Trans.position = startPosition + Vector3.forward * newPosition;

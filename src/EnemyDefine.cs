@@ -50,16 +50,17 @@ public class EnemyDefine : MonoBehaviour
 		// Frozen enemies stop scrolling. Only despawning clears isFreeze.
 		if (GamedataManager.instance.isLose || isFreeze)
 			return;
-		// Rush wins over slow when both flags are set.
+		// Rush wins over slow when both flags are set. The position moves on at the current speed,
+		// so a change of speed does not jump it.
 		if (GamedataManager.instance.isRush) {
-			newPosition = scrollerTimer * RushScrollSpeed;
+			newPosition += Time.deltaTime * RushScrollSpeed;
 		} else if (GamedataManager.instance.isSlow) {
-			newPosition = scrollerTimer * SlowScrollSpeed;
+			newPosition += Time.deltaTime * SlowScrollSpeed;
 		}else {
-			newPosition = scrollerTimer * ScrollSpeed;
+			newPosition += Time.deltaTime * ScrollSpeed;
 		}
 
-		scrollerTimer += Time.deltaTime * Time.timeScale;
+		scrollerTimer += Time.deltaTime;
 
 		Trans.position = startPosition + Vector3.forward * newPosition;
     }

@@ -24,12 +24,12 @@ public class EnemyScroll : MonoBehaviour
 	void Update ()
 	{
 
+		// The position moves on at the current speed, so a change of speed does not jump it.
 		if(!GamedataManager.instance.isRush)
-			this.newPosition = this.scrollerTimer * ScrollSpeed;
+			this.newPosition += Time.deltaTime * ScrollSpeed;
 		else
-			this.newPosition = this.scrollerTimer * RushScrollSpeed;
-		// Advances after the position is computed, so the new speed applies from the next frame.
-		this.scrollerTimer += Time.deltaTime * Time.timeScale;
+			this.newPosition += Time.deltaTime * RushScrollSpeed;
+		this.scrollerTimer += Time.deltaTime;
 		
 		Trans.position = startPosition + Vector3.forward * newPosition;
 	}

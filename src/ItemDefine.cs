@@ -121,8 +121,8 @@ public class ItemDefine : MonoBehaviour {
 			break;
 		case Item_type.Magnet:
 			GamedataManager.instance.isMagneting=true;
-			// Invoke is on this pickup, which is despawned right after; stopMagneting runs only if
-			// the pool leaves the object active.
+			// Invoke is on this pickup, which is despawned right after; the engine still runs the
+			// pending stopMagneting on the inactive object.
 			Invoke("stopMagneting",10);
 			break;
 		case Item_type.Laser:

@@ -42,6 +42,7 @@ public class MapScroll : MonoBehaviour {
 	private float DisNumber;
 	
 	private float bgmovespeed;
+	private float disRest;
 	
 	void Start () {
 		init();
@@ -86,20 +87,19 @@ public class MapScroll : MonoBehaviour {
 		GamedataManager.instance.isRush=false;
 	}
 	void Update(){
+		// The position moves on at the current speed, so a change of speed does not jump it.
 		if(GamedataManager.instance.isRush){
 			bgmovespeed=1000;
-			newPosition=scrollerTimer*RushScrollSpeed; 
+			newPosition+=Time.deltaTime*RushScrollSpeed; 
 		}else if(GamedataManager.instance.isSlow){
 			bgmovespeed=50;
-			newPosition=scrollerTimer*SlowScrollSpeed; 
+			newPosition+=Time.deltaTime*SlowScrollSpeed; 
 		}else{
 			bgmovespeed=200;
-			newPosition=scrollerTimer*ScrollSpeed; 
+			newPosition+=Time.deltaTime*ScrollSpeed; 
 		}
 
-		// Time.deltaTime is already scaled, so timeScale counts twice; at 0.5 the timer grows at a
-		// quarter speed.
-		scrollerTimer +=Time.deltaTime*Time.timeScale; 
+		scrollerTimer +=Time.deltaTime; 
 		
 		Trans.position =startPosition+Vector3.forward * newPosition;
 
@@ -108,14 +108,15 @@ public class MapScroll : MonoBehaviour {
 		if(!GamedataManager.instance.isLose){
 		if(GamedataManager.instance.isRush){
 			// Distance per second is multiplier times bgmovespeed: rush 5000, normal 400, slow 50.
-			// The int cast drops fractions each frame, so e.g. slow 50 per second at 60 fps adds
-			// 0.
-			GamedataManager.instance.moveDis+=(int)(5*Time.deltaTime*bgmovespeed);
+			// Fractions of a frame are kept in disRest until they make a whole unit.
+			disRest+=5*Time.deltaTime*bgmovespeed;
 		}else if(GamedataManager.instance.isSlow){
-			GamedataManager.instance.moveDis+=(int)(1*Time.deltaTime*bgmovespeed);
+			disRest+=1*Time.deltaTime*bgmovespeed;
 		}else{
-			GamedataManager.instance.moveDis+=(int)(2*Time.deltaTime*bgmovespeed);
+			disRest+=2*Time.deltaTime*bgmovespeed;
 		}
+			GamedataManager.instance.moveDis+=(int)disRest;
+			disRest-=(int)disRest;
 			if(DisNumber!=GamedataManager.instance.moveDis){
 				DisNumber=GamedataManager.instance.moveDis;
 				mapscrolldistance.text=""+GamedataManager.instance.moveDis/10;

@@ -141,10 +141,14 @@ public class SelectPetPanelController : MonoBehaviour {
 		if(isLeft ){
 			pets[currentSelect].sprite2D = null;
 			LeftPet.RemoveAt(currentSelect);
+			UserData.Set_leftpetlist();
 		}else{
 			pets[currentSelect].sprite2D = null;
 			RightPet.RemoveAt(currentSelect);
+			UserData.Set_rightpetlist();
 		}
+		GameDataEditor.GDEDataManager.UpdateItem(UserData);
+		GameDataEditor.GDEDataManager.Save();
 		
 		frame.gameObject.SetActive(false);
 		currentSelect = -1;

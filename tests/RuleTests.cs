@@ -97,7 +97,7 @@ public class RuleTests : GameTest
 		GameObject snow = pool.Spawn(Get<GameController>("Camera").pets[2].GetComponent<WeaponController>().shot, Vector3.zero, Quaternion.identity).gameObject;
 		Frames(1);
 		Hit(third, snow);
-		Assert.Equal(39, third.GetComponent<EnemyDefine>().lifes);
+		Assert.Equal(38, third.GetComponent<EnemyDefine>().lifes);
 		Assert.Equal(third.GetComponent<EnemyDefine>().freezeColor, third.GetComponent<SpriteRenderer>().color);
 		float z = third.transform.position.z;
 		Frames(5);

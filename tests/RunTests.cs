@@ -32,7 +32,7 @@ public class RunTests : GameTest
 		Seconds(0.5f);
 		GameObject bullet = Spawned("Player1Bullet").First();
 		Assert.Equal(4, bullet.GetComponent<BulletDefine>().damage);
-		Assert.Equal(2, Spawned("Pet2Bullet").First().GetComponent<BulletDefine>().damage);
+		Assert.Equal(4, Spawned("Pet2Bullet").First().GetComponent<BulletDefine>().damage);
 		Seconds(1.6f);
 		Assert.False(Obj("UI/GamePanel/Items/item_sprint3000").activeSelf);
 
@@ -92,6 +92,11 @@ public class RunTests : GameTest
 		float z = row[0].transform.position.z;
 		Frames(5);
 		Assert.True(row[0].transform.position.z < z);
+		Data.isSlow = true;
+		z = row[0].transform.position.z;
+		Frames(1);
+		Assert.Equal(z - 0.025f, row[0].transform.position.z, 3);
+		Data.isSlow = false;
 
 		GameObject bullet = Spawned("Player1Bullet").First();
 		Hit(row[0], bullet);
@@ -172,7 +177,10 @@ public class RunTests : GameTest
 		Frames(1);
 		Assert.True(Data.isSlow);
 		Assert.Equal("0", Get<UILabel>("UI/GamePanel/ClockNumber").text);
-		Seconds(3.1f);
+		int distance = Data.moveDis;
+		Seconds(1);
+		Assert.Equal(distance + 50, Data.moveDis);
+		Seconds(2.1f);
 		Assert.False(Data.isSlow);
 		Restart();
 		Assert.Equal(1, User.item_rocket);

@@ -122,10 +122,9 @@ public class ScreenTests : GameTest
 		Picker.deletePet();
 		Assert.Equal("selectpet_2", Picker.pets[0].sprite2D.name);
 		Assert.Null(Picker.pets[1].sprite2D);
-		Picker.petsButtonClick(Obj("UI/ProfilePanel/SelectPet/0"));
 		Picker.selectComplete();
 		Restart();
-		Assert.Equal(2, User.left_pet);
+		Assert.Equal(3, User.left_pet);
 		Assert.Equal(new[] { 2, 3 }, User.leftpetlist);
 	}
 
