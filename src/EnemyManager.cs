@@ -172,7 +172,7 @@ public class EnemyManager : MonoBehaviour {
 			this.utime = 0.0f;
 			// A value up to 99 only matches a spawner index 0 to 4, so a boom enemy appears in
 			// about one row in twenty.
-			float isBoom = Random.Range(0, ENEMYCOUNT * 20);
+			int boomIndex = Random.Range(0, ENEMYCOUNT * 20);
 			int randnumber = Random.Range(0, ENEMYCOUNT);
 			for(int idx = 0; idx < ENEMYCOUNT; ++idx) {
 				// Rolled before the count check; with an empty list it is 0 but is not used, since
@@ -183,7 +183,7 @@ public class EnemyManager : MonoBehaviour {
 					spawnEnemy(0, this.enemySpawner[idx].position, idx, 0);
 				}else if(idx == randnumber){
 					spawnEnemy(0, this.enemySpawner[idx].position, idx, 0);
-				}else if(idx == isBoom){
+				}else if(idx == boomIndex){
 					spawnEnemy(this.BOOMMONSTOR, this.enemySpawner[idx].position, idx, 0);
 				}else{
 					spawnEnemy(this.map[mindex], this.enemySpawner[idx].position, idx, 0);
