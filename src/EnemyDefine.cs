@@ -30,12 +30,12 @@ public class EnemyDefine : MonoBehaviour
 	int[] hps = new int[]{10,20,40,80,160,320,640,40,40,10};
 
 	//道具管理器
-	private ItemManager itmeManager;
+	private ItemManager itemManager;
 	//是否冰冻状态
 	private bool isFreeze;
 	void Start()
 	{
-		itmeManager = Camera.main.GetComponent<ItemManager>();
+		itemManager = Camera.main.GetComponent<ItemManager>();
 	}
 
 	//初始化怪的数据
@@ -98,7 +98,7 @@ public class EnemyDefine : MonoBehaviour
 
 			}
 			//随机掉落道具
-			itmeManager.SpawnItems(Trans);
+			itemManager.SpawnItems(Trans);
 			//加分
 			GamedataManager.instance.numScore += tag;
 			GamedataManager.instance.enmeyDestroy++;
