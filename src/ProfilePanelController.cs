@@ -34,11 +34,11 @@ public class ProfilePanelController : MonoBehaviour {
 		initBestList();
 		// Subscribed only while enabled so the pet picker refreshes these slots without calling a
 		// disabled panel.
-		SelectPetPanelController.Refrsh += refrshPets;
+		SelectPetPanelController.Refresh += refreshPets;
 	}
 	
 	void OnDisable(){
-		SelectPetPanelController.Refrsh -= refrshPets;
+		SelectPetPanelController.Refresh -= refreshPets;
 	}
 
 	/// <summary>
@@ -208,7 +208,7 @@ public class ProfilePanelController : MonoBehaviour {
 
 	}
 	
-	private void refrshPets(){
+	private void refreshPets(){
 		initPet(UserData.left_pet,leftpet);
 		initPet(UserData.right_pet,rightpet);
 	}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Pet picker for one side: lists the owned pets for that side, lets the player pick one for the
-/// slot, and raises Refrsh after saving the choice.
+/// slot, and raises Refresh after saving the choice.
 /// </summary>
 public class SelectPetPanelController : MonoBehaviour {
 	
@@ -15,7 +15,7 @@ public class SelectPetPanelController : MonoBehaviour {
 	/// Raised after a pet choice is saved so listeners such as the profile panel redraw their pet
 	/// slots.
 	/// </summary>
-	public static event refreshPet Refrsh;
+	public static event refreshPet Refresh;
 	
 	private GameDataEditor.GDEUserData userdata;
 	private List<int> leftPet;
@@ -120,8 +120,8 @@ public class SelectPetPanelController : MonoBehaviour {
 			GameDataEditor.GDEDataManager.UpdateItem(UserData);
 			GameDataEditor.GDEDataManager.Save();
 			
-			if(Refrsh != null ){
-				Refrsh();
+			if(Refresh != null ){
+				Refresh();
 			}
 		}
 		
