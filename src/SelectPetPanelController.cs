@@ -111,9 +111,7 @@ public class SelectPetPanelController : MonoBehaviour {
 		if(currentSelect >= 0 ){
 			if(isLeft ){
 				UserData.left_pet = LeftPet [currentSelect];
-				UserData.left_pet = LeftPet [currentSelect];
 			}else{
-				UserData.right_pet = RightPet [currentSelect];
 				UserData.right_pet = RightPet [currentSelect];
 			}
 			
