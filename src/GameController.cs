@@ -130,7 +130,7 @@ public class GameController : MonoBehaviour {
 			GamedataManager.instance.RushDiatance = GamedataManager.instance.moveDis / 10 + 1500;
 			this.RushBoundry.SetActive(true);
 			GameObject shockwave1500 = GamedataManager.instance.playerinstance.Find("ShockWave").gameObject;
-			shockwave1500.gameObject.SetActive(true);
+			shockwave1500.SetActive(true);
 			userdata.item_sprint1500--;
 			GameDataEditor.GDEDataManager.UpdateItem (userdata, false);
 			GameDataEditor.GDEDataManager.Save ();
@@ -143,7 +143,7 @@ public class GameController : MonoBehaviour {
 			GamedataManager.instance.RushDiatance = GamedataManager.instance.moveDis / 10 + 3000;
 			this.RushBoundry.SetActive(true);
 			GameObject shockwave3000 = GamedataManager.instance.playerinstance.Find("ShockWave").gameObject;
-			shockwave3000.gameObject.SetActive(true);
+			shockwave3000.SetActive(true);
 			userdata.item_sprint3000--;
 			GameDataEditor.GDEDataManager.UpdateItem (userdata, false);
 			GameDataEditor.GDEDataManager.Save ();
@@ -157,7 +157,7 @@ public class GameController : MonoBehaviour {
 			GamedataManager.instance.isOverRush = true;
 			this.RushBoundry.SetActive(true);
 			GameObject shockwave = GamedataManager.instance.playerinstance.Find("ShockWave").gameObject;
-			shockwave.gameObject.SetActive(true);
+			shockwave.SetActive(true);
 			userdata.item_bat--;
 			GameDataEditor.GDEDataManager.UpdateItem (userdata, false);
 			GameDataEditor.GDEDataManager.Save ();
