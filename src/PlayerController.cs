@@ -16,7 +16,7 @@ public class PlayerController : MonoBehaviour {
 	
 	private Vector3 touchPos;
 	private Vector3 touchPosStart;
-	private Vector3 wordScreenpoint;
+	private Vector3 playerScreenPoint;
 	private Touch myTouch;
 	private Transform _Trans;
 	private Vector3 firstPressPosition;
@@ -72,24 +72,24 @@ public class PlayerController : MonoBehaviour {
 		touchPos = Vector3.zero;
 		// The player's screen depth is copied into every touch point so ScreenToWorldPoint maps it
 		// back onto the player's plane.
-		wordScreenpoint = Camera.main.WorldToScreenPoint (Trans.position);
+		playerScreenPoint = Camera.main.WorldToScreenPoint (Trans.position);
 		
 		if(Input.mousePresent && Input.GetMouseButtonDown(0)){	
-			touchPosStart.Set(Input.mousePosition.x,Input.mousePosition.y,wordScreenpoint.z);
+			touchPosStart.Set(Input.mousePosition.x,Input.mousePosition.y,playerScreenPoint.z);
 		}else if(Input.touchCount > 0){
 			if(Input.GetTouch (0).phase == TouchPhase.Began){
-				touchPosStart.Set(Input.GetTouch(0).position.x,Input.GetTouch(0).position.y,wordScreenpoint.z);
+				touchPosStart.Set(Input.GetTouch(0).position.x,Input.GetTouch(0).position.y,playerScreenPoint.z);
 			}
 		}
 
 		// Mouse input wins over touch when a mouse is present; touch is only read when the mouse
 		// button is not held.
 		if(Input.mousePresent && Input.GetMouseButton(0)){
-			touchPos.Set(Input.mousePosition.x,Input.mousePosition.y,wordScreenpoint.z);
+			touchPos.Set(Input.mousePosition.x,Input.mousePosition.y,playerScreenPoint.z);
 			ControllerMove(touchPos);
 		}else if(Input.touchCount > 0){
 			myTouch = Input.GetTouch (0);
-			touchPos.Set(myTouch.position.x,myTouch.position.y,wordScreenpoint.z);
+			touchPos.Set(myTouch.position.x,myTouch.position.y,playerScreenPoint.z);
 			ControllerMove(touchPos);
 		}
 
