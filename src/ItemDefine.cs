@@ -186,8 +186,8 @@ public class ItemDefine : MonoBehaviour {
 	private Vector3 offset;
 	
 	private Vector3 offsetmovement=Vector3.zero;
-	void ControllerMove(Vector3 touchPos){
-		offset=(touchPos-Trans.position);
+	void ControllerMove(Vector3 playerPos){
+		offset=(playerPos-Trans.position);
 		// Closes five times the remaining gap per second, so the pull slows as the pickup nears
 		// the player.
 		offsetmovement.Set(offset.x*5*Time.deltaTime,0,offset.z*5*Time.deltaTime);

@@ -24,13 +24,13 @@ public class PetController : MonoBehaviour {
 
 	private Vector3 offset;
 
-	private Vector3 firstPressPosition;
+	private Vector3 playerOffset;
 	
 	void Start () {
 		posX=Trans.position.x;
 		
 		// Initial offset to the player, kept so the lagging pet keeps that gap.
-		firstPressPosition=(GamedataManager.instance.playerinstance.position-Trans.position);
+		playerOffset=(GamedataManager.instance.playerinstance.position-Trans.position);
 
 		offsetF=Trans.position;
 		
@@ -51,8 +51,8 @@ public class PetController : MonoBehaviour {
 	}
 
 	private Vector3 offsetmovement=Vector3.zero;
-	void ControllerMove(Vector3 touchPos){
-		offset=(touchPos-Trans.position-firstPressPosition);
+	void ControllerMove(Vector3 playerPos){
+		offset=(playerPos-Trans.position-playerOffset);
 		// Moves ten times the x gap per second; y and z stay as they are.
 		offsetmovement.Set(offset.x*10*Time.deltaTime,0,0);
 		transform.position=Trans.position+offsetmovement;
