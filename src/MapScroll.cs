@@ -153,10 +153,9 @@ public class MapScroll : MonoBehaviour {
 			ResetPosition.Set(first.position.x,first.position.y,first.position.z+8);
 			second.position=ResetPosition;
 		}
-		float dc=first.position.z;
 		// When the front tile passes -8 it jumps to the second tile's start and the two swap
 		// roles.
-		if(dc<=-8f){
+		if(first.position.z<=-8f){
 			first.position =secondPos;   
 			localfix=first.localPosition;
 			// Truncating z removes drift from repeated float moves.
