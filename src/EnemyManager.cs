@@ -44,8 +44,8 @@ public class EnemyManager : MonoBehaviour {
 	/// <summary>
 	/// Tags 9 and 10 are handled by spawnEnemy as drop and boom types instead of indexing enemys.
 	/// </summary>
-	private int DROPMONSTOR = 9;
-	private int BOOMMONSTOR = 10;
+	private int DROPMONSTER = 9;
+	private int BOOMMONSTER = 10;
 
 	private SpawnPool pool{
 		get{
@@ -136,12 +136,12 @@ public class EnemyManager : MonoBehaviour {
 						int randnumber = Random.Range(0, 6);
 						if(randnumber == prerandnumber)
 							randnumber++;
-						spawnEnemy(this.DROPMONSTOR, this.enemySpawner[i].position, i, 1.0f + randnumber * 0.5f);		
+						spawnEnemy(this.DROPMONSTER, this.enemySpawner[i].position, i, 1.0f + randnumber * 0.5f);		
 						prerandnumber = randnumber;
 					}
 				}else if (dis != 0 && dis % 300 == 0){
 					int index = Random.Range(0, enemySpawner.Length);
-					spawnEnemy(this.DROPMONSTOR, this.enemySpawner[index].position, -1, 1.0f);
+					spawnEnemy(this.DROPMONSTER, this.enemySpawner[index].position, -1, 1.0f);
 				}
 			}
 		}
@@ -184,7 +184,7 @@ public class EnemyManager : MonoBehaviour {
 				}else if(idx == randnumber){
 					spawnEnemy(0, this.enemySpawner[idx].position, idx, 0);
 				}else if(idx == boomIndex){
-					spawnEnemy(this.BOOMMONSTOR, this.enemySpawner[idx].position, idx, 0);
+					spawnEnemy(this.BOOMMONSTER, this.enemySpawner[idx].position, idx, 0);
 				}else{
 					spawnEnemy(this.map[mindex], this.enemySpawner[idx].position, idx, 0);
 				}
@@ -193,16 +193,16 @@ public class EnemyManager : MonoBehaviour {
 	}
 
 	public void spawnEnemy(int tag, Vector3 pos, int index, float speed){
-		if(tag != this.DROPMONSTOR && tag != this.BOOMMONSTOR){
+		if(tag != this.DROPMONSTER && tag != this.BOOMMONSTER){
 			pool.Spawn(this.enemys[tag], pos, this.enemys[tag].rotation);	
-		}else if(tag == this.DROPMONSTOR){
+		}else if(tag == this.DROPMONSTER){
 			Transform trans = pool.Spawn(dropEnemy, pos, this.dropEnemy.rotation);
 			// A negative index marks a lone drop enemy rather than a member of a row.
 			if(index < 0)
 				trans.GetComponent<DropMonster>().isSingleMonster = true;
 			else
 				trans.GetComponent<DropMonster>().isSingleMonster = false;
-		}else if(tag == this.BOOMMONSTOR){
+		}else if(tag == this.BOOMMONSTER){
 			pool.Spawn(this.boomEnemy, pos, this.boomEnemy.rotation);
 		}
 	}
