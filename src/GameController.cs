@@ -492,7 +492,7 @@ public class GameController : MonoBehaviour {
 
 	public void Lose(){
 		GamedataManager.instance.isLose = true;
-		ShortcutExtensions.DOShakePosition(Camera.main, CameraShakeTime, CameraShakeStrenght, CameraShakeVibrato, CameraShakeRandomNess, CameraShakeFadeout);
+		Camera.main.DOShakePosition(CameraShakeTime, CameraShakeStrenght, CameraShakeVibrato, CameraShakeRandomNess, CameraShakeFadeout);
 		// Offers revive and partner items; the partner is offered only if another character is
 		// unlocked.
 		if(userdata.item_bat > 0 && userdata.item_partner <= 0){

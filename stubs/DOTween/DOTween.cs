@@ -125,7 +125,7 @@ namespace DG.Tweening
 			return DOTween.Play(new Tweener { target = target, points = new[] { target.position }.Concat(path).ToArray(), duration = duration });
 		}
 
-		public static Tweener DOShakePosition(Camera target, float duration, Vector3 strength, int vibrato, float randomness, bool fadeOut)
+		public static Tweener DOShakePosition(this Camera target, float duration, Vector3 strength, int vibrato, float randomness, bool fadeOut)
 		{
 			return DOTween.Play(new Tweener { target = target.transform, points = new[] { target.transform.position, strength }, duration = duration, shake = 1, fadeOut = fadeOut });
 		}
