@@ -101,7 +101,7 @@ public class EnemyDefine : MonoBehaviour
 			itemManager.SpawnItems(Trans);
 			//加分
 			GamedataManager.instance.numScore += tag;
-			GamedataManager.instance.enmeyDestroy++;
+			GamedataManager.instance.enemyDestroy++;
 			Pool.Despawn (Trans);
 			SoundManager.instance.playMonsterDie ();
 		}

@@ -88,9 +88,9 @@ public class EnemyManager : MonoBehaviour {
 
 		// Ends a timed sprint once its target distance is reached; the bat revive (isOverRush) is
 		// ended by GameController's timer instead.
-		if(!GamedataManager.instance.isOverRush && GamedataManager.instance.isRush && this.dis >= GamedataManager.instance.RushDiatance){
+		if(!GamedataManager.instance.isOverRush && GamedataManager.instance.isRush && this.dis >= GamedataManager.instance.RushDistance){
 			GamedataManager.instance.isRush = false;
-			GamedataManager.instance.RushDiatance = 0;
+			GamedataManager.instance.RushDistance = 0;
 			GameObject shockwave = GamedataManager.instance.playerinstance.Find("ShockWave").gameObject;
 			shockwave.SetActive(false);
 			controller.RushBoundry.SetActive(false);

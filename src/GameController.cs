@@ -127,7 +127,7 @@ public class GameController : MonoBehaviour {
 			GamedataManager.instance.isRush = true;
 			GamedataManager.instance.isOverRush = false;
 			// The target is in moveDis / 10 units, matching the dis check in EnemyManager.
-			GamedataManager.instance.RushDiatance = GamedataManager.instance.moveDis / 10 + 1500;
+			GamedataManager.instance.RushDistance = GamedataManager.instance.moveDis / 10 + 1500;
 			this.RushBoundry.SetActive(true);
 			GameObject shockwave1500 = GamedataManager.instance.playerinstance.Find("ShockWave").gameObject;
 			shockwave1500.SetActive(true);
@@ -140,7 +140,7 @@ public class GameController : MonoBehaviour {
 			this.BestValue.SingleflightSprint++;
 			GamedataManager.instance.isRush = true;
 			GamedataManager.instance.isOverRush = false;
-			GamedataManager.instance.RushDiatance = GamedataManager.instance.moveDis / 10 + 3000;
+			GamedataManager.instance.RushDistance = GamedataManager.instance.moveDis / 10 + 3000;
 			this.RushBoundry.SetActive(true);
 			GameObject shockwave3000 = GamedataManager.instance.playerinstance.Find("ShockWave").gameObject;
 			shockwave3000.SetActive(true);
@@ -364,7 +364,7 @@ public class GameController : MonoBehaviour {
 	public void StartGame(){
 		this.ShowNextPanel(this.GamePanel);
 		GamedataManager.instance.numScore = 0;
-		GamedataManager.instance.enmeyDestroy = 0;
+		GamedataManager.instance.enemyDestroy = 0;
 		GamedataManager.instance.moveDis = 0;
 		GamedataManager.instance.coinCount = 0;
 		this.initItemNumber();
@@ -395,7 +395,7 @@ public class GameController : MonoBehaviour {
 		SoundManager.instance.playButton();
 		Pool.DespawnAll();
 		GamedataManager.instance.numScore = 0;
-		GamedataManager.instance.enmeyDestroy = 0;
+		GamedataManager.instance.enemyDestroy = 0;
 		GamedataManager.instance.moveDis = 0;
 		GamedataManager.instance.coinCount = 0;
 		spawnPlayer();
@@ -406,7 +406,7 @@ public class GameController : MonoBehaviour {
 		SoundManager.instance.playButton();
 		Pool.DespawnAll();
 		GamedataManager.instance.numScore = 0;
-		GamedataManager.instance.enmeyDestroy = 0;
+		GamedataManager.instance.enemyDestroy = 0;
 		GamedataManager.instance.moveDis = 0;
 		GamedataManager.instance.coinCount = 0;
 		GamedataManager.instance.isStart = true;
@@ -427,7 +427,7 @@ public class GameController : MonoBehaviour {
 		GamedataManager.instance.isStart = false;
 		Pool.DespawnAll();
 		GamedataManager.instance.numScore = 0;
-		GamedataManager.instance.enmeyDestroy = 0;
+		GamedataManager.instance.enemyDestroy = 0;
 		GamedataManager.instance.moveDis = 0;
 		GamedataManager.instance.coinCount = 0;
 		resumeGame();
@@ -524,7 +524,7 @@ public class GameController : MonoBehaviour {
 		this.BestValue.GamePlayCount++;
 		this.BestValue.TotalDistance += GamedataManager.instance.moveDis / 10;
 		this.BestValue.TotalGoldGained += GamedataManager.instance.coinCount;
-		this.BestValue.EliminatedMonsters += GamedataManager.instance.enmeyDestroy;
+		this.BestValue.EliminatedMonsters += GamedataManager.instance.enemyDestroy;
 		// Counts distance flown without any pet.
 		if(userdata.left_pet < 1 && userdata.right_pet < 1)
 			this.BestValue.singleflightDis += GamedataManager.instance.moveDis / 10;

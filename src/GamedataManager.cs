@@ -12,9 +12,9 @@ public class GamedataManager : MonoBehaviour {
 	public bool isRocket=false;
 	public bool isSlow=false;
 	public bool isOverRush = false;//超级加速
-	public int RushDiatance=0;
+	public int RushDistance=0;
 	public int moveDis=0;
-	public int enmeyDestroy=0;
+	public int enemyDestroy=0;
 	public bool isStart=false;
 	public bool isLose=false;
 	

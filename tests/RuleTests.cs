@@ -132,7 +132,7 @@ public class RuleTests : GameTest
 		Assert.Equal(2, User.item_rocket);
 
 		Data.isRush = true;
-		Data.RushDiatance = 100000;
+		Data.RushDistance = 100000;
 		Swipe(600, 200);
 		Assert.Equal(2, User.item_clock);
 		Assert.False(Data.isSlow);

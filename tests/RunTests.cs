@@ -104,7 +104,7 @@ public class RunTests : GameTest
 		Assert.False(bullet.activeSelf);
 		row[0].GetComponent<EnemyDefine>().TakeDamage(3);
 		Assert.False(row[0].activeSelf);
-		Assert.Equal(1, Data.enmeyDestroy);
+		Assert.Equal(1, Data.enemyDestroy);
 		Assert.Single(Spawned("Explosion"));
 		Assert.Single(Spawned("Coin"));
 		Seconds(0.6f);
@@ -203,7 +203,7 @@ public class RunTests : GameTest
 		GameObject enemy = Spawned("Enemy0").First();
 		Hit(enemy, Obj("RushBoundry"));
 		Assert.False(enemy.activeSelf);
-		Data.moveDis = Data.RushDiatance * 10;
+		Data.moveDis = Data.RushDistance * 10;
 		Frames(1);
 		Assert.False(Data.isRush || Obj("RushBoundry").activeSelf);
 		Assert.False(Player.transform.Find("ShockWave").gameObject.activeSelf);
