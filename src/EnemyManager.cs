@@ -38,7 +38,7 @@ public class EnemyManager : MonoBehaviour {
 	private float utime;
 	private float vy;
 
-	private SpawnPool pools;
+	private SpawnPool pool;
 	private GameController controller;
 
 	/// <summary>
@@ -47,11 +47,11 @@ public class EnemyManager : MonoBehaviour {
 	private int DROPMONSTER = 9;
 	private int BOOMMONSTER = 10;
 
-	private SpawnPool pool{
+	private SpawnPool Pool{
 		get{
-			if(pools == null)
-				pools = GamedataManager.instance.getPool();
-			return pools;
+			if(pool == null)
+				pool = GamedataManager.instance.getPool();
+			return pool;
 		}
 	}
 	void Awake(){
@@ -194,16 +194,16 @@ public class EnemyManager : MonoBehaviour {
 
 	public void spawnEnemy(int tag, Vector3 pos, int index, float speed){
 		if(tag != this.DROPMONSTER && tag != this.BOOMMONSTER){
-			pool.Spawn(this.enemys[tag], pos, this.enemys[tag].rotation);	
+			Pool.Spawn(this.enemys[tag], pos, this.enemys[tag].rotation);	
 		}else if(tag == this.DROPMONSTER){
-			Transform trans = pool.Spawn(dropEnemy, pos, this.dropEnemy.rotation);
+			Transform trans = Pool.Spawn(dropEnemy, pos, this.dropEnemy.rotation);
 			// A negative index marks a lone drop enemy rather than a member of a row.
 			if(index < 0)
 				trans.GetComponent<DropMonster>().isSingleMonster = true;
 			else
 				trans.GetComponent<DropMonster>().isSingleMonster = false;
 		}else if(tag == this.BOOMMONSTER){
-			pool.Spawn(this.boomEnemy, pos, this.boomEnemy.rotation);
+			Pool.Spawn(this.boomEnemy, pos, this.boomEnemy.rotation);
 		}
 	}
 	
